@@ -14,8 +14,8 @@ namespace UnityEngine {
 		internal static int pending = -1;
 		internal static bool loading;
 		internal static double time;
-		internal static readonly List<GameObject> objects = new List<GameObject> ();
-		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode> ();
+		public static readonly List<GameObject> objects = new List<GameObject> ();
+		public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode> ();
 		static readonly List<(double due, MonoBehaviour behaviour, string method, IEnumerator routine)> timers = new List<(double, MonoBehaviour, string, IEnumerator)> ();
 
 		public static void Begin () {
@@ -73,7 +73,7 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Live () {
-			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
+			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
 		}
 
 		internal static void Later (double delay, MonoBehaviour behaviour, string method, IEnumerator routine) {

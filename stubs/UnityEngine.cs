@@ -17,7 +17,7 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public bool activeSelf = true;
 		public readonly Transform transform;
-		internal readonly List<Component> components = new List<Component> ();
+		readonly List<Component> components = new List<Component> ();
 
 		public GameObject (string name) {
 			this.name = name;
@@ -40,7 +40,7 @@ namespace UnityEngine {
 
 		// Awake runs once, when the object is first active in the hierarchy, disabled behaviours included.
 		internal void Wake () {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) {
+			foreach (MonoBehaviour b in GetComponents<MonoBehaviour> ()) {
 				if (!b.awoken) {
 					b.awoken = true;
 					b.Send ("Awake");
@@ -64,8 +64,12 @@ namespace UnityEngine {
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
+		public T[] GetComponents<T> () {
+			return components.OfType<T> ().ToArray ();
+		}
+
 		public void SendMessage (string methodName, object value) {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) {
+			foreach (MonoBehaviour b in GetComponents<MonoBehaviour> ()) {
 				b.Send (methodName, value);
 			}
 		}
