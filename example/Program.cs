@@ -57,12 +57,13 @@ public static class Program {
 			Engine.keysUp.Add (Enum.Parse<KeyCode> (words [1]));
 		} else if (words [0] == "drive") {
 			// The physics engine's part: the bus is placed in the trigger and handed its collider.
-			GameObject trigger = Active (words [1]);
+			GameObject trigger = Active (string.Join (" ", words.Skip (1)));
 			GameObject bus = GameObject.FindGameObjectWithTag ("bus");
 			bus.transform.position = trigger.transform.position;
 			bus.SendMessage ("OnTriggerEnter", trigger.GetComponent<Collider> ());
 		} else if (words [0] == "show") {
-			GameObject o = Engine.objects.Find (g => g.name == words [1]) ?? throw new Exception ("no object " + words [1]);
+			string name = string.Join (" ", words.Skip (1));
+			GameObject o = Engine.objects.Find (g => g.name == name) ?? throw new Exception ("no object " + name);
 			Console.WriteLine (o.name + (o.activeSelf ? " active" : " inactive") + " at " + o.transform.position);
 			foreach (Component c in o.GetComponents<Component> ().Where (c => !(c is Transform))) {
 				var fields = c.GetType ().GetFields ().Where (f => !f.IsStatic && !f.IsDefined (typeof (HideInInspector)));

@@ -10,7 +10,7 @@ using System.Reflection;
 namespace UnityEngine {
 
 	public class Object {
-		public string name;
+		public string name { get; set; }
 	}
 
 	public class GameObject : Object {
@@ -84,7 +84,7 @@ namespace UnityEngine {
 	}
 
 	public class Component : Object {
-		public GameObject gameObject;
+		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
 
