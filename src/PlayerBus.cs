@@ -101,9 +101,9 @@ public class PlayerBus : MonoBehaviour {
 
 
 		// On even levels the passenger steps out from the bus. On odd levels they are placed back
-		// at the spot chosen in gameManager.Awake.
+		// at the spot chosen in gameManager.Awake (shown here too, as fuel-stop levels left them hidden).
+		gameManager.inst.Pasenger [gameManager.inst.randomNum].SetActive (true);
 		if (mainmenu.currentlevel % 2 == 0) {
-			gameManager.inst.Pasenger [gameManager.inst.randomNum].SetActive (true);
 			gameManager.inst.Pasenger [gameManager.inst.randomNum].transform.position = gameManager.inst.Buses [mainmenu.currentCar].transform.position;
 		}
 		else
