@@ -89,7 +89,7 @@ public class gameManager : MonoBehaviour {
 		int seconds = Mathf.FloorToInt(LevelTime - minutes * 60);
 		crntTime.text = string.Format("{00:00}:{01:00}", minutes, seconds);
 		if ( LevelTime > 0 ) {
-			LevelTime -= Time.deltaTime;
+			LevelTime = Mathf.Max (LevelTime - Time.deltaTime, 0);
 		}
 
 		// FailPanel being shown stops FailLevel from running again on later frames.

@@ -245,6 +245,10 @@ namespace UnityEngine {
 		public static int FloorToInt (float f) {
 			return (int)Math.Floor (f);
 		}
+
+		public static float Max (float a, float b) {
+			return Math.Max (a, b);
+		}
 	}
 
 	public static class Random {
