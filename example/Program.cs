@@ -71,9 +71,14 @@ public static class Program {
 			}
 		} else {
 			// A UI button: the named object's scripts' public method, its argument converted to the parameter's type.
+			bool called = false;
 			foreach (MonoBehaviour b in Active (words [0]).GetComponents<MonoBehaviour> ()) {
 				MethodInfo m = b.GetType ().GetMethod (words [1]);
 				m?.Invoke (b, m.GetParameters ().Select (p => Convert.ChangeType (words [2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray ());
+				called |= m != null;
+			}
+			if (!called) {
+				throw new Exception ("no method " + words [1]);
 			}
 		}
 	}

@@ -51,7 +51,7 @@ namespace UnityEngine {
 				b.started = true;
 				b.Send ("Start");
 			}
-			foreach (MonoBehaviour b in Live ().Where (b => live.Contains (b))) {
+			foreach (MonoBehaviour b in live.Where (b => b.enabled && b.gameObject.activeInHierarchy)) {
 				b.Send ("Update");
 			}
 			var due = timers.Where (t => t.due <= time + 1e-6).OrderBy (t => t.due).ToList ();
