@@ -46,7 +46,7 @@ namespace UnityEngine {
 		public static bool Frame (float length) {
 			Time.deltaTime = length * Time.timeScale;
 			time += Time.deltaTime;
-			List<MonoBehaviour> live = Live ();
+			List<MonoBehaviour> live = objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
 			foreach (MonoBehaviour b in live.Where (b => !b.started)) {
 				b.started = true;
 				b.Send ("Start");
@@ -67,13 +67,10 @@ namespace UnityEngine {
 			if (pending < 0) {
 				return false;
 			}
-			Load (pending);
+			int index = pending;
 			pending = -1;
+			Load (index);
 			return true;
-		}
-
-		static List<MonoBehaviour> Live () {
-			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
 		}
 
 		internal static void Later (double delay, MonoBehaviour behaviour, string method, IEnumerator routine) {
