@@ -54,7 +54,7 @@ public static class Scenes {
 		menu.lockButton = new[] { 1, 2, 3 }.Select (i => Make ("lock" + i, menu.CarSelectionPanel)).ToArray ();
 		menu.LevelSelectionPanel = Make ("LevelSelectionPanel", canvas, active: false);
 		menu.lvls = Make ("lvls", menu.LevelSelectionPanel);
-		for (int i = 1; i <= Levels + 1; i++) {
+		for (int i = 1; i <= Levels; i++) {
 			Make ("level" + i, menu.lvls).AddComponent<Button> ().interactable = false;
 		}
 		menu.quitPanel = Make ("quitPanel", canvas, active: false);

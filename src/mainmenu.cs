@@ -93,8 +93,8 @@ public class mainmenu : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("Car0", 1);
 		// The loop is inclusive, so one more button than the saved level is enabled. With nothing
-		// saved, only the first is. lvls needs at least saved level + 1 children.
-		for (int i = 0; i <= PlayerPrefs.GetInt ("level"); i++)
+		// saved, only the first is. After the last level there is no next button to enable.
+		for (int i = 0; i <= PlayerPrefs.GetInt ("level") && i < lvls.transform.childCount; i++)
 		{
 			lvls.transform.GetChild (i).GetComponent<Button> ().interactable = true;
 		}

@@ -19,6 +19,10 @@ public class MenuTests {
 		Assert.True (AudioListener.pause);
 		Assert.Equal (new[] { true, true, true, false }, Enumerable.Range (1, 4).Select (i => Play.Find ("level" + i).GetComponent<Button> ().interactable));
 		Assert.Contains ("CarSelectionPanel: ScoreText \"700\" playButtonCar lock1 lock3\n", s [3]);
+		s = Play.Run (Play.Level (10) + "drive parkingTrigger\nwait 2.5\ngameManager Next\n", ("level", 9));
+		Assert.Contains ("ad: banner Bottom\nscene 1\n  Canvas\n    LevelSelectionPanel\n      lvls: level1[on]", s [^1]);
+		Assert.Contains ("level10[on]\n", s [^1]);
+		Assert.False (mainmenu.levleselect);
 	}
 
 	[Fact]
