@@ -3,8 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class RCC_ResetScene : MonoBehaviour {
 
-	public RCC_ResetScene(){}
-
 	void Update () {
 
 		// Pressing R reloads the current scene. This only works with a keyboard.
