@@ -87,7 +87,7 @@ public class gameManager : MonoBehaviour {
 		// For example, 125.4 s gives 2 and 5, which displays as "02:05".
 		int minutes = Mathf.FloorToInt(LevelTime / 60F);
 		int seconds = Mathf.FloorToInt(LevelTime - minutes * 60);
-		crntTime.text = string.Format("{00:00}:{01:00}", minutes, seconds);
+		crntTime.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 		if ( LevelTime > 0 ) {
 			LevelTime = Mathf.Max (LevelTime - Time.deltaTime, 0);
 		}
