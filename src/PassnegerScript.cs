@@ -5,7 +5,7 @@ public class PassnegerScript : MonoBehaviour
 
 		public float passengerSpeed;
 		private Transform passengerTransform;
-		private Transform playerTransform;
+		private Transform targetTransform;
 		private float distance;
 
 
@@ -16,11 +16,11 @@ public class PassnegerScript : MonoBehaviour
 
 				// This target is replaced right away. On odd levels the passenger walks to the
 				// seat. On even levels they walk from the bus to the parking spot's first child.
-				playerTransform = GameObject.FindGameObjectWithTag ("Player").transform;
+				targetTransform = GameObject.FindGameObjectWithTag ("Player").transform;
 		if (mainmenu.currentlevel % 2 == 1) {
-			playerTransform = GameObject.FindGameObjectWithTag ("seat").transform;
+			targetTransform = GameObject.FindGameObjectWithTag ("seat").transform;
 		} else {
-			playerTransform = gameManager.inst.Parkings [gameManager.inst.parkingnum].transform.GetChild (0).transform;
+			targetTransform = gameManager.inst.Parkings [gameManager.inst.parkingnum].transform.GetChild (0).transform;
 		}
 
 		}
@@ -28,10 +28,10 @@ public class PassnegerScript : MonoBehaviour
 		void Update ()
 		{
 
-		passengerTransform.transform.LookAt (playerTransform);
+		passengerTransform.transform.LookAt (targetTransform);
 
-				passengerTransform.position = Vector3.MoveTowards (passengerTransform.position, playerTransform.position, passengerSpeed * Time.deltaTime);
-				distance = Vector3.Distance (passengerTransform.position, playerTransform.position);
+				passengerTransform.position = Vector3.MoveTowards (passengerTransform.position, targetTransform.position, passengerSpeed * Time.deltaTime);
+				distance = Vector3.Distance (passengerTransform.position, targetTransform.position);
 		// Within 0.5 units, odd levels play the boarding animation and even levels stop walking.
 		// MoveTowards never overshoots the target.
 		if ((distance < 0.5f) && (mainmenu.currentlevel % 2 == 1)) {

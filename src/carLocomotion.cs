@@ -22,15 +22,15 @@ public class carLocomotion : MonoBehaviour {
 		// While the player's bus (the object tagged "bus") is within 20 units, this vehicle holds
 		// its position and its wheels stop turning.
 		if (Vector3.Distance (transform.position, GameObject.FindGameObjectWithTag("bus").transform.position) < 20) {
-			foreach (GameObject wheelsies in wheelies) 
+			foreach (GameObject wheel in wheelies) 
 				{
-					wheelsies.transform.Rotate (0, 0, 0);
+					wheel.transform.Rotate (0, 0, 0);
 		
 				}
 		} else {
-			foreach (GameObject wheelsies in wheelies)
+			foreach (GameObject wheel in wheelies)
 			{
-				wheelsies.transform.Rotate (5, 0, 0);
+				wheel.transform.Rotate (5, 0, 0);
 		
 			}
 			if(Vector3.Distance(transform.position, points[current].transform.position)<0.5f)

@@ -302,13 +302,13 @@ public class mainmenu : MonoBehaviour {
 	/// <summary>
 	/// index wraps within 0..3, so cars must hold four children in car order.
 	/// </summary>
-	public void leftRight (string indx)
+	public void leftRight (string direction)
 	{
-		if (indx == "right") {
+		if (direction == "right") {
 			audio.PlayOneShot (Buttonaudiclip, 1f);
 			
 			index++;
-		} else if (indx == "left") {
+		} else if (direction == "left") {
 			audio.PlayOneShot (Buttonaudiclip, 1f);
 		
 			index--;
@@ -317,9 +317,9 @@ public class mainmenu : MonoBehaviour {
 			index= 0 ;}
 		else if( index< 0 ) { index = 3; }
 
-		foreach (Transform tt in cars.transform)
+		foreach (Transform car in cars.transform)
 		{
-			tt.gameObject.SetActive (false);
+			car.gameObject.SetActive (false);
 
 		}
 		cars.transform.GetChild (index).gameObject.SetActive (true);
